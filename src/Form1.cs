@@ -1239,7 +1239,7 @@ namespace SkypeForWindows
         {
             // An image file named ee.jpg is expected next to the executable. Image.FromFile throws
             // if it is absent.
-            string path = System.Windows.Forms.Application.StartupPath + "\\ee.jpg";
+            string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "ee.jpg");
             RTB_InsertImg.InsertImage(this.richTextBox2, Image.FromFile(path));
 
             GetIcon();

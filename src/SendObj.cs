@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace SkypeForWindows
+{
+    /// <summary>
+    /// The host's answer and the handles waiting for it, handed to a pool thread.
+    /// </summary>
+    public class SendObj
+    {
+        public string msg;
+
+        public List<string> strlist;
+    }
+}
