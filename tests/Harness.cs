@@ -164,7 +164,19 @@ namespace SkypeForWindows.Tests
 
         public void Append(string line)
         {
-            File.AppendAllText(StatePath, line + "\n");
+            // The client may still be writing the file it has just created.
+            Ui.WaitFor(() =>
+            {
+                try
+                {
+                    File.AppendAllText(StatePath, line + "\n");
+                    return true;
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
+            }, "the client's file");
         }
 
         public T Get<T>(string name) where T : Control

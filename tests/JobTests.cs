@@ -39,6 +39,7 @@ namespace SkypeForWindows.Tests
                         Assert.StartsWith("Send digital 1", tip.GetToolTip(s.Get<TextBox>("textBox1")));
                         Assert.Equal(Color.Red.ToArgb(), s.Form.Icon.ToBitmap().GetPixel(8, 8).ToArgb());
                     });
+                    s.WaitConnected();
                 }
             }
             finally
@@ -246,6 +247,7 @@ namespace SkypeForWindows.Tests
                     Assert.Equal(centre, new Point(dialog.Left + dialog.Width / 2, dialog.Top + dialog.Height / 2));
                     dialog.Close();
                 });
+                Ui.WaitFor(() => s.Form.Enabled, "the dialog's end");
                 Assert.True(Ui.Run(() => s.Form.Visible && !s.Form.IsDisposed));
 
                 Ui.Post(s.Form.Close);

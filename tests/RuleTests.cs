@@ -86,7 +86,7 @@ namespace SkypeForWindows.Tests
         [Fact]
         public void Log_StartIndexColoursAndOncePerId()
         {
-            Form1 form = Ui.Run(() => { Form1 f = new Form1(); f.CreateControl(); return f; });
+            Form1 form = Ui.Run(() => new Form1());
             RichTextBox log = (RichTextBox)form.Controls.Find("richTextBox1", true)[0];
             DateTime time = new DateTime(2026, 1, 2, 9, 5, 30);
             ChatMessage first = new ChatMessage { Id = 1, Body = "hi", Timestamp = time };
