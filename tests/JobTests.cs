@@ -249,9 +249,13 @@ namespace SkypeForWindows.Tests
                 });
                 Ui.WaitFor(() => s.Form.Enabled, "the dialog's end");
                 Assert.True(Ui.Run(() => s.Form.Visible && !s.Form.IsDisposed));
+            }
 
+            using (Session s = new Session())
+            {
+                s.WaitConnected();
                 Ui.Post(s.Form.Close);
-                dialog = WaitForDialog();
+                LogOutForm dialog = WaitForDialog();
                 Ui.Do(() => dialog.Controls.OfType<Button>().Single(b => b.Text == "Hide").PerformClick());
                 Ui.WaitFor(() => !s.Form.Visible && !dialog.Visible, "the form hidden");
             }
