@@ -161,11 +161,7 @@ namespace AxSKYPE4COMLib
         /// </summary>
         public ChatMessage SendMessage(string handle, string body)
         {
-            ChatMessage chat = new ChatMessage();
-            chat.Id = Interlocked.Increment(ref lastId);
-            chat.Body = body;
-            chat.Sender = new User { Handle = CurrentUserHandle };
-            chat.Timestamp = DateTime.Now;
+            ChatMessage chat = NewChat(new User { Handle = CurrentUserHandle }, body);
             Console.WriteLine(handle + ": " + body);
             Raise(delegate { if (MessageStatus != null) MessageStatus(this, new _ISkypeEvents_MessageStatusEvent(chat, TChatMessageStatus.cmsSent)); });
             return chat;
@@ -205,7 +201,25 @@ namespace AxSKYPE4COMLib
 
         private void RaiseAttachmentStatus(TAttachmentStatus status)
         {
-            Raise(delegate { if (AttachmentStatusEvent != null) AttachmentStatusEvent(this, new _ISkypeEvents_AttachmentStatusEvent(status)); });
+            Raise(delegate { OnAttachmentStatus(status); });
+        }
+
+        private void OnAttachmentStatus(TAttachmentStatus status)
+        {
+            if (AttachmentStatusEvent != null) AttachmentStatusEvent(this, new _ISkypeEvents_AttachmentStatusEvent(status));
+        }
+
+        /// <summary>
+        /// A chat message with a fresh id, stamped now.
+        /// </summary>
+        private static ChatMessage NewChat(User sender, string body)
+        {
+            ChatMessage chat = new ChatMessage();
+            chat.Id = Interlocked.Increment(ref lastId);
+            chat.Body = body;
+            chat.Sender = sender;
+            chat.Timestamp = DateTime.Now;
+            return chat;
         }
 
         private void Raise(MethodInvoker raise)
@@ -255,18 +269,14 @@ namespace AxSKYPE4COMLib
                         }
                     case "msg":
                         {
-                            ChatMessage chat = new ChatMessage();
-                            chat.Id = Interlocked.Increment(ref lastId);
-                            chat.Body = words[2];
-                            chat.Sender = friends.Find(u => u.Handle == words[1]) ?? new User { Handle = words[1] };
-                            chat.Timestamp = DateTime.Now;
+                            ChatMessage chat = NewChat(friends.Find(u => u.Handle == words[1]) ?? new User { Handle = words[1] }, words[2]);
                             return delegate { if (MessageStatus != null) MessageStatus(this, new _ISkypeEvents_MessageStatusEvent(chat, TChatMessageStatus.cmsReceived)); };
                         }
                     case "attach":
                         {
                             TAttachmentStatus status = (TAttachmentStatus)Enum.Parse(typeof(TAttachmentStatus), words[1].Trim());
                             attached = status == TAttachmentStatus.apiAttachSuccess;
-                            return delegate { if (AttachmentStatusEvent != null) AttachmentStatusEvent(this, new _ISkypeEvents_AttachmentStatusEvent(status)); };
+                            return delegate { OnAttachmentStatus(status); };
                         }
                 }
             }
