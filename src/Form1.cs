@@ -356,8 +356,8 @@ namespace SkypeForWindows
         public void ConnetionSkype()
         {
             // Runs on a background thread and loops until the client is online. While the install
-            // check has not set IsInstaller it polls every 20 ms. Every failed round adds the
-            // event handlers again.
+            // check has not set IsInstaller it polls every 20 ms. Each round removes the event
+            // handlers before adding them again, so each is attached once however many rounds fail.
             while (true)
             {
                 //如果安装Skype 
@@ -365,6 +365,12 @@ namespace SkypeForWindows
                 {
 
                     //给挂上Skype的侦听程序
+                    this.SkypeClient.MessageStatus -= new AxSKYPE4COMLib._ISkypeEvents_MessageStatusEventHandler(SkypeClient_MessageStatus);
+                    this.SkypeClient.SmsTargetStatusChanged -= new AxSKYPE4COMLib._ISkypeEvents_SmsTargetStatusChangedEventHandler(SkypeClient_SmsTargetStatusChanged);
+                    this.SkypeClient.SmsMessageStatusChanged -= new AxSKYPE4COMLib._ISkypeEvents_SmsMessageStatusChangedEventHandler(SkypeClient_SmsMessageStatusChanged);
+                    this.SkypeClient.UserStatus -= new AxSKYPE4COMLib._ISkypeEvents_UserStatusEventHandler(SkypeClient_UserStatus);
+                    this.SkypeClient.OnlineStatus -= new AxSKYPE4COMLib._ISkypeEvents_OnlineStatusEventHandler(SkypeClient_OnlineStatus);
+                    this.SkypeClient.AttachmentStatusEvent -= new AxSKYPE4COMLib._ISkypeEvents_AttachmentStatusEventHandler(SkypeClient_AttachmentStatusEvent);
                     this.SkypeClient.MessageStatus += new AxSKYPE4COMLib._ISkypeEvents_MessageStatusEventHandler(SkypeClient_MessageStatus);
                     this.SkypeClient.SmsTargetStatusChanged += new AxSKYPE4COMLib._ISkypeEvents_SmsTargetStatusChangedEventHandler(SkypeClient_SmsTargetStatusChanged);
                     this.SkypeClient.SmsMessageStatusChanged += new AxSKYPE4COMLib._ISkypeEvents_SmsMessageStatusChangedEventHandler(SkypeClient_SmsMessageStatusChanged);
@@ -655,6 +661,7 @@ namespace SkypeForWindows
             {
                 RegistryKey rsgEdit = rsg.OpenSubKey(name);
                 Object sg = rsgEdit.GetValue("ProductName");
+                rsgEdit.Close();
                 if (sg == null)
                 {
                     continue;
@@ -663,6 +670,7 @@ namespace SkypeForWindows
                 if (sg.ToString().Contains(chackdata.Exename))
                 {
                     IsInstaller = true;
+                    rsg.Close();
                     return;
                 }
                 else
@@ -670,6 +678,7 @@ namespace SkypeForWindows
                     IsInstaller = false;
                 }
             }
+            rsg.Close();
 
         }
 
@@ -968,8 +977,8 @@ namespace SkypeForWindows
             }
 
             // Second pass: offline or unknown contacts get up to 10 tries, 200 ms apart (at most
-            // about 2 s each), until the client returns an id not seen yet. Exceptions end the
-            // pass silently.
+            // about 2 s each), until the client returns an id not seen yet. An exception ends that
+            // contact's tries and is shown in a message box.
             foreach (UserInfo userInfo in userInfoList)
             {
                 if (userInfo.UserData.OnlineStatus == TOnlineStatus.olsOffline || userInfo.UserData.OnlineStatus == TOnlineStatus.olsUnknown)
@@ -998,6 +1007,7 @@ namespace SkypeForWindows
                     }
                     catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -1024,8 +1034,8 @@ namespace SkypeForWindows
         }
 
         /// <summary>
-        /// Thread-pool entry point for host replies. It does the same as the list overload, but
-        /// reports errors in a message box.
+        /// Entry point for host replies, posted to the UI thread. It does the same as the list
+        /// overload, but reports errors in a message box.
         /// </summary>
         public void SendMsg(object o)
         {
@@ -1123,10 +1133,10 @@ namespace SkypeForWindows
                                 // empties it after sending, so a contact gets one reply for each
                                 // request and can ask again afterwards.
                                 sendObj2.strlist = RealTimeList;
-                                // The send runs on a pool thread so that this window procedure
-                                // returns at once. Any exception from it is shown in a message box
-                                // there.
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(SendMsg), sendObj2);
+                                // The send is posted to the UI thread, which owns the log, the
+                                // client and the lists, so that this window procedure returns at
+                                // once. Any exception from it is shown in a message box there.
+                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj2);
                             }
 
                             if (structobj.dwData.ToInt32() == 102)
@@ -1134,7 +1144,7 @@ namespace SkypeForWindows
                                 SendObj sendObj2 = new SendObj();
                                 sendObj2.msg = structobj.lpData;
                                 sendObj2.strlist = StatisticsList;
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(SendMsg), sendObj2);
+                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj2);
                             }
 
                             if (structobj.dwData.ToInt32() == 103)
@@ -1439,11 +1449,12 @@ namespace SkypeForWindows
         }
 
         /// <summary>
-        /// The placeholder is cleared on click only while no filter is active.
+        /// The placeholder is cleared on click only while no filter is active and the box is not
+        /// already empty, since clearing an empty box raises no TextChanged to reset the flag.
         /// </summary>
         private void richTextBox3_Click(object sender, EventArgs e)
         {
-            if (!ischang)
+            if (!ischang && this.richTextBox3.Text != "")
             {
                 IsTextChang = false;
                  this.richTextBox3.Text = "";

@@ -193,10 +193,19 @@ namespace SkypeForWindows.Tests
                 s.Append("msg alice 1");
                 s.Append("msg bob 2");
                 Ui.WaitFor(() => s.Host.Received.Contains("Getstatistics"), "the requests");
-                s.Host.Send(s.Form, 101, "real 42");
-                Ui.WaitFor(() => s.Log.Text.Contains("echo123-->alice\nreal 42\n"), "the real-time answer");
-                s.Host.Send(s.Form, 102, "stats 7");
-                Ui.WaitFor(() => s.Log.Text.Contains("echo123-->bob\nstats 7\n"), "the statistics answer");
+                // The answers must touch the log and the client on the UI thread only.
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    s.Host.Send(s.Form, 101, "real 42");
+                    Ui.WaitFor(() => s.Log.Text.Contains("echo123-->alice\nreal 42\n"), "the real-time answer");
+                    s.Host.Send(s.Form, 102, "stats 7");
+                    Ui.WaitFor(() => s.Log.Text.Contains("echo123-->bob\nstats 7\n"), "the statistics answer");
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
                 Ui.Do(() =>
                 {
                     s.Log.Select(s.Log.Text.IndexOf("real 42"), 7);
