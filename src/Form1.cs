@@ -80,9 +80,7 @@ namespace SkypeForWindows
             this.MianHandle = Convert.ToInt32(handle);
             this.Langauge = langauge;
             InitializeComponent();
-            string str = "id:";
-            str += this.Handle;
-            ProcessMessage.SendMsg(MianHandle, str);
+            ProcessMessage.SendMsg(MianHandle, "id:" + this.Handle);
         }
 
      
@@ -392,8 +390,7 @@ namespace SkypeForWindows
                             try
                             {
                                 AxSKYPE4COMLib._ISkypeEvents_UserStatusEvent theEvent = new AxSKYPE4COMLib._ISkypeEvents_UserStatusEvent(this.SkypeClient.CurrentUserStatus);
-                                delShowUserStatus theDelegate = new delShowUserStatus(ShowUserStatus);
-                                this.Invoke(theDelegate, new object[] { theEvent });
+                                this.Invoke(new delShowUserStatus(ShowUserStatus), new object[] { theEvent });
                                 break;
                             }
                             catch (Exception ex)
@@ -428,8 +425,7 @@ namespace SkypeForWindows
                             else if (this.SkypeClient.ConnectionStatus == TConnectionStatus.conOnline)
                             {
                                 //初化用户列表
-                                delUserListDataBind sc = new delUserListDataBind(UserListDataBind);
-                                this.BeginInvoke(sc);
+                                this.BeginInvoke(new delUserListDataBind(UserListDataBind));
                                 bl = true;
                                 break;
                             }
@@ -505,8 +501,7 @@ namespace SkypeForWindows
 
             if (msg != null)
             {
-                SendTrueColor theEvent = new SendTrueColor(ChangRicText);
-                this.Invoke(theEvent, new object[] { msg });
+                this.Invoke(new SendTrueColor(ChangRicText), new object[] { msg });
             }
             }
         }
@@ -960,8 +955,7 @@ namespace SkypeForWindows
                 // each. A returned id that is already logged is skipped after a 200 ms pause.
                 if (userInfo.UserData.OnlineStatus != TOnlineStatus.olsOffline && userInfo.UserData.OnlineStatus != TOnlineStatus.olsUnknown)
                 {
-                    ChatMessage chat = null;
-                    chat = SkypeClient.SendMessage(userInfo.UserName, msg);
+                    ChatMessage chat = SkypeClient.SendMessage(userInfo.UserName, msg);
 
                     if (!ChatListMsg.ContainsKey(chat.Id))
                     {                        
@@ -983,14 +977,12 @@ namespace SkypeForWindows
             {
                 if (userInfo.UserData.OnlineStatus == TOnlineStatus.olsOffline || userInfo.UserData.OnlineStatus == TOnlineStatus.olsUnknown)
                 {
-                    ChatMessage chat = null;
-
                     //如本终究在线十次后,发送消息失败,则发送下一条消息
                     try
                     {
                         for (int i = 0; i < 10; i++)
                         {
-                            chat = SkypeClient.SendMessage(userInfo.UserName, msg);
+                            ChatMessage chat = SkypeClient.SendMessage(userInfo.UserName, msg);
 
                             if (!ChatListMsg.ContainsKey(chat.Id))
                             {                                
@@ -1023,8 +1015,7 @@ namespace SkypeForWindows
         {
             foreach (string str in sendlist)
             {
-                ChatMessage chat = null;
-                chat = SkypeClient.SendMessage(str, msg);              
+                ChatMessage chat = SkypeClient.SendMessage(str, msg);              
                 string name = MyName + "-->" + str;
                 BindSendMsgByTextBox(name, chat, Color.Red);
                 this.ChatListMsg.Add(chat.Id, chat);
@@ -1045,8 +1036,7 @@ namespace SkypeForWindows
 
                 foreach (string str in sendObj.strlist)
                 {
-                    ChatMessage chat = null;
-                    chat = SkypeClient.SendMessage(str, sendObj.msg);
+                    ChatMessage chat = SkypeClient.SendMessage(str, sendObj.msg);
                     string name = MyName + "-->" + str;
                     BindSendMsgByTextBox(name, chat, Color.Red);
                     this.ChatListMsg.Add(chat.Id, chat);
@@ -1117,34 +1107,31 @@ namespace SkypeForWindows
             // 通过m.Msg的值判断传过来的消息
             switch (m.Msg)
             {
-                case 0x004A: // WM_COPYDATA
+                case ProcessMessage.WM_COPYDATA:
                     {
                         try
                         {
-                            MessageStruct.COPYDATASTRUCT structobj = new MessageStruct.COPYDATASTRUCT();
-                            Type t = structobj.GetType();
-
-                            structobj = (MessageStruct.COPYDATASTRUCT)m.GetLParam(t);
+                            COPYDATASTRUCT structobj = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                             if (structobj.dwData.ToInt32() == 101)
                             {
-                                SendObj sendObj2 = new SendObj();
-                                sendObj2.msg = structobj.lpData;
+                                SendObj sendObj = new SendObj();
+                                sendObj.msg = structobj.lpData;
                                 // The list itself is handed over, not a copy. SendMsg(object)
                                 // empties it after sending, so a contact gets one reply for each
                                 // request and can ask again afterwards.
-                                sendObj2.strlist = RealTimeList;
+                                sendObj.strlist = RealTimeList;
                                 // The send is posted to the UI thread, which owns the log, the
                                 // client and the lists, so that this window procedure returns at
                                 // once. Any exception from it is shown in a message box there.
-                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj2);
+                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj);
                             }
 
                             if (structobj.dwData.ToInt32() == 102)
                             {
-                                SendObj sendObj2 = new SendObj();
-                                sendObj2.msg = structobj.lpData;
-                                sendObj2.strlist = StatisticsList;
-                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj2);
+                                SendObj sendObj = new SendObj();
+                                sendObj.msg = structobj.lpData;
+                                sendObj.strlist = StatisticsList;
+                                this.BeginInvoke(new WaitCallback(SendMsg), sendObj);
                             }
 
                             if (structobj.dwData.ToInt32() == 103)
@@ -1292,8 +1279,7 @@ namespace SkypeForWindows
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
         {
             // Checking the root node checks or unchecks all contacts.
-            int level = e.Node.Level;
-            if (level == 0)
+            if (e.Node.Level == 0)
             {
                 bool bl = e.Node.Checked;
 
@@ -1383,8 +1369,7 @@ namespace SkypeForWindows
             f.form1 = this;
             x -= f.Width / 2; y -= f.Height / 2;
             f.StartPosition = FormStartPosition.Manual;
-            Point point = this.PointToScreen(new Point(x, y));
-            f.Location = point;
+            f.Location = this.PointToScreen(new Point(x, y));
             f.ShowDialog();
         }
 

@@ -10,7 +10,7 @@ namespace TestProject
     /// </summary>
     public class ProcessMessage
     {
-        private const int WM_COPYDATA = 0x004A;
+        public const int WM_COPYDATA = 0x004A;
 
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern int SendMessage(int hWnd, int Msg, int wParam, ref COPYDATASTRUCT lParam);
