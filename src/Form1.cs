@@ -375,7 +375,7 @@ namespace SkypeForWindows
                     this.SkypeClient.UserStatus += new AxSKYPE4COMLib._ISkypeEvents_UserStatusEventHandler(SkypeClient_UserStatus);
                     this.SkypeClient.OnlineStatus += new AxSKYPE4COMLib._ISkypeEvents_OnlineStatusEventHandler(SkypeClient_OnlineStatus);
                     this.SkypeClient.AttachmentStatusEvent += new AxSKYPE4COMLib._ISkypeEvents_AttachmentStatusEventHandler(SkypeClient_AttachmentStatusEvent);
-                    bool bl = false;
+                    bool connected = false;
                     if (this.SkypeClient.Client.IsRunning)
                     {
                         //尝试与Skype建立联接
@@ -426,7 +426,7 @@ namespace SkypeForWindows
                             {
                                 //初化用户列表
                                 this.BeginInvoke(new delUserListDataBind(UserListDataBind));
-                                bl = true;
+                                connected = true;
                                 break;
                             }
                             else if (this.SkypeClient.CurrentUserStatus == TUserStatus.cusUnknown)
@@ -447,7 +447,7 @@ namespace SkypeForWindows
                         {
                         }
                     }
-                    if (bl)
+                    if (connected)
                     {
                         return;
                     }
@@ -637,35 +637,35 @@ namespace SkypeForWindows
         /// </summary>
         public void CheckAppSkype(object o)
         {
-            CheckData chackdata = o as CheckData;
-            RegistryKey rsg = null;
+            CheckData checkData = o as CheckData;
+            RegistryKey productsKey = null;
             // IsEveryOne reads the all-users key under LocalMachine. Otherwise it reads the
             // per-user key under CurrentUser.
-            if (chackdata.IsEveryOne)
+            if (checkData.IsEveryOne)
             {
-                rsg = Registry.LocalMachine.OpenSubKey(PROGRAM_EveryOne_INSTALL_KEY);
+                productsKey = Registry.LocalMachine.OpenSubKey(PROGRAM_EveryOne_INSTALL_KEY);
             }
             else
             {
-                rsg = Registry.CurrentUser.OpenSubKey(PROGRAM_User_INSTALL_KEY);
+                productsKey = Registry.CurrentUser.OpenSubKey(PROGRAM_User_INSTALL_KEY);
             }
 
-            string[] subKeyNames = rsg.GetSubKeyNames();
+            string[] subKeyNames = productsKey.GetSubKeyNames();
 
             foreach (string name in subKeyNames)
             {
-                RegistryKey rsgEdit = rsg.OpenSubKey(name);
-                Object sg = rsgEdit.GetValue("ProductName");
-                rsgEdit.Close();
-                if (sg == null)
+                RegistryKey productKey = productsKey.OpenSubKey(name);
+                Object productName = productKey.GetValue("ProductName");
+                productKey.Close();
+                if (productName == null)
                 {
                     continue;
                 }
 
-                if (sg.ToString().Contains(chackdata.Exename))
+                if (productName.ToString().Contains(checkData.Exename))
                 {
                     IsInstaller = true;
-                    rsg.Close();
+                    productsKey.Close();
                     return;
                 }
                 else
@@ -673,7 +673,7 @@ namespace SkypeForWindows
                     IsInstaller = false;
                 }
             }
-            rsg.Close();
+            productsKey.Close();
 
         }
 
@@ -1054,13 +1054,13 @@ namespace SkypeForWindows
         /// 绑定发送消息到文本框
         /// </summary>
         /// <param name="name"></param>
-        /// <param name="chant"></param>
+        /// <param name="chat"></param>
         /// <param name="color"></param>
-        public void BindSendMsgByTextBox(string name, ChatMessage chant, Color color)
+        public void BindSendMsgByTextBox(string name, ChatMessage chat, Color color)
         {
             // Each message id is written to the log once. A second call with the same id returns
             // without writing anything.
-            if (this.TextMsgList.ContainsKey(chant.Id))
+            if (this.TextMsgList.ContainsKey(chat.Id))
             {
                 return;
             }
@@ -1069,7 +1069,7 @@ namespace SkypeForWindows
 
             // The body is followed by a new line, seven tabs and the time. For example, body "hi"
             // at 09:05:30 gives "hi\n\t\t\t\t\t\t\t09:05:30\n", which is 21 characters.
-            string msg = chant.Body + "\n\t\t\t\t\t\t\t" + chant.Timestamp.ToString("HH:mm:ss") + "\n";
+            string msg = chat.Body + "\n\t\t\t\t\t\t\t" + chat.Timestamp.ToString("HH:mm:ss") + "\n";
             // The length is read after the header line and before the body, so it is the start
             // index of the body. For example, a 30-character log plus an 11-character header gives
             // a start of 41. Only the body and time get the colour.
@@ -1088,7 +1088,7 @@ namespace SkypeForWindows
             this.richTextBox1.SelectionColor = color;
             // The stored start and text are what ChangRicText and ChangTextColor use later to
             // recolour this message.
-            this.TextMsgList.Add(chant.Id, new MessageText(length, msg));
+            this.TextMsgList.Add(chat.Id, new MessageText(length, msg));
 
             // Moving the caret to the end with no selection keeps the next AppendText from
             // inheriting the colour set above.
@@ -1281,11 +1281,11 @@ namespace SkypeForWindows
             // Checking the root node checks or unchecks all contacts.
             if (e.Node.Level == 0)
             {
-                bool bl = e.Node.Checked;
+                bool isChecked = e.Node.Checked;
 
                 foreach (TreeNode node in e.Node.Nodes)
                 {
-                    node.Checked = bl;
+                    node.Checked = isChecked;
                 }
             }
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace SkypeForWindows
 {
     /// <summary>
-    /// The host's answer and the handles waiting for it, handed to a pool thread.
+    /// The host's answer and the handles waiting for it, handed to SendMsg(object).
     /// </summary>
     public class SendObj
     {
