@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MessageStruct;
+using TestProject;
 using Microsoft.Win32;
 using Xunit;
 
@@ -114,7 +115,7 @@ namespace SkypeForWindows.Tests
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == 0x004A)
+            if (m.Msg == ProcessMessage.WM_COPYDATA)
             {
                 Received.Add(((COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT))).lpData);
                 return;
@@ -128,7 +129,7 @@ namespace SkypeForWindows.Tests
             data.dwData = (IntPtr)code;
             data.cbData = Encoding.Default.GetBytes(text).Length + 1;
             data.lpData = text;
-            SendMessage((int)Ui.Run(() => form.Handle), 0x004A, 0, ref data);
+            SendMessage((int)Ui.Run(() => form.Handle), ProcessMessage.WM_COPYDATA, 0, ref data);
         }
     }
 

@@ -9,14 +9,14 @@ using Xunit;
 namespace SkypeForWindows.Tests
 {
     /// <summary>
-    /// One test for each job in jobs.md, through Form1 with the stand-ins around it.
+    /// One test for each job a user does, through Form1 with the stand-ins around it.
     /// </summary>
     public class JobTests
     {
         [Fact]
-        public void Job01_StartFromHost()
+        public void StartFromHost()
         {
-            string icon = Path.Combine(Application.StartupPath, "job1.ico");
+            string icon = Path.Combine(Application.StartupPath, "start.ico");
             using (Bitmap red = new Bitmap(16, 16))
             using (FileStream file = File.Create(icon))
             {
@@ -49,7 +49,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job02_InstallCheckAndConnection()
+        public void InstallCheckAndConnection()
         {
             using (Session s = new Session())
             {
@@ -61,7 +61,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job03_StatusChangesFromTheClient()
+        public void StatusChangesFromTheClient()
         {
             using (Session s = new Session())
             {
@@ -78,7 +78,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job04_FindAContact()
+        public void FindAContact()
         {
             using (Session s = new Session())
             {
@@ -102,7 +102,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job05_ContactDetails()
+        public void ContactDetails()
         {
             using (Session s = new Session())
             {
@@ -120,7 +120,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job06_SelectContacts()
+        public void SelectContacts()
         {
             using (Session s = new Session())
             {
@@ -133,7 +133,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job07_SendAMessage()
+        public void SendAMessage()
         {
             using (Session s = new Session())
             {
@@ -163,7 +163,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job08_ReceiveAMessage()
+        public void ReceiveAMessage()
         {
             using (Session s = new Session())
             {
@@ -185,7 +185,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job09_AnswersAndOrdersFromTheHost()
+        public void AnswersAndOrdersFromTheHost()
         {
             using (Session s = new Session())
             {
@@ -226,7 +226,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job10_SentConfirmation()
+        public void SentConfirmation()
         {
             using (Session s = new Session())
             {
@@ -243,7 +243,7 @@ namespace SkypeForWindows.Tests
         }
 
         [Fact]
-        public void Job11_ClosingTheWindow()
+        public void ClosingTheWindow()
         {
             using (Session s = new Session())
             {
