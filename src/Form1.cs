@@ -665,8 +665,7 @@ namespace SkypeForWindows
                 if (productName.ToString().Contains(checkData.Exename))
                 {
                     IsInstaller = true;
-                    productsKey.Close();
-                    return;
+                    break;
                 }
                 else
                 {
